@@ -75,6 +75,10 @@ public class GameManager : MonoBehaviour
     }
     public static void checkCardNumbers()
     {
+        if (activeCards == 0)
+        {
+            instance.reload.gameObject.SetActive(true);
+        }
     }
 
     // Update is called once per frame

@@ -19,6 +19,7 @@ public class fullScreenSlider : MonoBehaviour
         gridLayout.cellSize = new Vector2(Screen.width, Screen.height);
         RectTransform mRectTransform = GetComponent<RectTransform>();
         mRectTransform.sizeDelta = new Vector2(Screen.width * numberOfImages, 0);
+        setup();
     }
 
     /// <summary>

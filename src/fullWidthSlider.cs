@@ -17,6 +17,7 @@ public class fullWidthSlider : MonoBehaviour
         gridLayout.cellSize = new Vector2(480, 260);
         RectTransform mRectTransform = GetComponent<RectTransform>();
         mRectTransform.sizeDelta = new Vector2(480 * numberOfImages, 0);
+        setup();
     }
 
     /// <summary>
