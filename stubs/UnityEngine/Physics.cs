@@ -179,6 +179,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Rays here look straight down, as the camera does: the hit is the highest box under the origin.
+        /// They pass through triggers, as with Physics.queriesHitTriggers off.
         /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
@@ -188,7 +189,7 @@ namespace UnityEngine
             {
                 Vector3 centre = box.transform.position;
                 float top = centre.y + box.size.y / 2;
-                if (Math.Abs(origin.x - centre.x) * 2 <= box.size.x && Math.Abs(origin.z - centre.z) * 2 <= box.size.z && top <= origin.y && top > best)
+                if (!box.isTrigger && Math.Abs(origin.x - centre.x) * 2 <= box.size.x && Math.Abs(origin.z - centre.z) * 2 <= box.size.z && top <= origin.y && top > best)
                 {
                     best = top;
                     hitInfo.collider = box;

@@ -54,9 +54,10 @@ namespace UnityEngine
         {
             RaycastHit hit;
             GameObject under = null;
-            if (Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition).origin, Vector3.zero, out hit))
+            if (Camera.main != null)
             {
-                under = hit.collider.gameObject;
+                Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+                under = Physics.Raycast(ray.origin, ray.direction, out hit) ? hit.collider.gameObject : null;
             }
             if (Input.GetMouseButtonDown(0))
             {
