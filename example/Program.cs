@@ -67,8 +67,9 @@ public static class Program
                 Frame(Input.mousePosition, false, false, Enum.Parse<KeyCode>(words[1]));
                 break;
             case "click":
-                Button button = GameObject.Find(words[1])?.GetComponent<Button>();
-                Toggle toggle = GameObject.Find(words[1])?.GetComponent<Toggle>();
+                GameObject control = GameObject.Find(words[1]);
+                Button button = control?.GetComponent<Button>();
+                Toggle toggle = control?.GetComponent<Toggle>();
                 if (button != null)
                 {
                     button.onClick.Invoke();
