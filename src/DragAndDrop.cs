@@ -263,10 +263,13 @@ public class DragAndDrop : MonoBehaviour
     }
 
     /// <summary>
-    /// This receives this object through oncompleteparams.
+    /// This receives this object through oncompleteparams. The faded card leaves the count of active
+    /// cards.
     /// </summary>
     private void onFadeComplete(GameObject gameObject)
     {
+        GameManager.activeCards--;
+        GameManager.checkCardNumbers();
         Destroy(gameObject);
     }
 

@@ -251,12 +251,12 @@ public class JobTests
         Assert.InRange(faded.transform.GetChild(0).GetComponent<Renderer>().materials[1].color.a, 0.4f, 0.6f);
         Run("wait 0.6");
         Assert.True(faded == null);
-        Assert.Equal(52, GameManager.activeCards);
+        Assert.Equal(51, GameManager.activeCards);
 
         GameObject taken = GameManager.instance.cards["4_22"];
         Run("up", "down 540 960", "move 540 600", "move 540 288", "up");
         Assert.True(taken == null);
-        Assert.Equal(51, GameManager.activeCards);
+        Assert.Equal(50, GameManager.activeCards);
 
         GameObject played = GameManager.instance.cards["4_21"];
         Run("down 540 960", "move 540 1300", "move 540 1632", "up");
