@@ -108,13 +108,13 @@ public class DragAndDrop : MonoBehaviour
             {
 				// The int overload of Random.Range excludes its upper bound, so this picks
 				// 1..Count. With an empty dictionary no entry matches and no texture is set.
-				int magicNum = Random.Range(1, GameManager.instance.cards.Count + 1);
+				int randomPosition = Random.Range(1, GameManager.instance.cards.Count + 1);
 				int i = 0;
 				string finalKey = string.Empty;
 				foreach (KeyValuePair<string, GameObject> item in GameManager.instance.cards)
 				{
 					i++;
-					if (i == magicNum)
+					if (i == randomPosition)
 					{
 						string textureName = string.Empty;
 						if (PlayerPrefs.GetString("deck") == string.Empty)

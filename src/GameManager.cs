@@ -203,17 +203,17 @@ public class GameManager : MonoBehaviour
     private void IncrementeFakeSec()
     {
         fakeSec++;
-        int scnd = 24;
+        int wrapSec = 24;
 
         float jokerStatus = PlayerPrefs.GetFloat("joker");
        
 
         if(jokerStatus != 0)
         {
-            scnd = 25;
+            wrapSec = 25;
         }
 
-        if (fakeSec == scnd)
+        if (fakeSec == wrapSec)
         {
             fakeSec = 11;
         }
