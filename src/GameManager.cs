@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
         }
       // The table preference is "folder/material" under Resources/Materials. The scene needs at
       // least one object tagged "Table".
-      Material mat = Resources.Load("Materials/"+ table, typeof(Material)) as Material;
+      Material mat = Resources.Load<Material>("Materials/"+ table);
         GameObject Table = GameObject.FindGameObjectsWithTag("Table")[0];
         Renderer rend = Table.GetComponent<Renderer>();
         rend.material = mat;
@@ -136,12 +136,10 @@ public class GameManager : MonoBehaviour
 
     public void checkHiddenNav(Vector3 mousepos)
     {
-        Vector3 cursorPoint = mousepos;
-
         longPressTriggered = true;
         
 
-        float cursorY = cursorPoint.y;
+        float cursorY = mousepos.y;
 
         float screenMiddleH = Screen.height / 2;
 
