@@ -219,8 +219,8 @@ public class DragAndDrop : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches every material to the Standard shader's fade blending so the alpha tween is
-    /// visible. Queue 3000 is the transparent queue.
+    /// Switches every material to the Standard shader's fade blending and the transparent queue so
+    /// the alpha tween is visible.
     /// </summary>
     public void setToTransparent()
     {
@@ -233,7 +233,7 @@ public class DragAndDrop : MonoBehaviour
             item.DisableKeyword("_ALPHATEST_ON");
             item.EnableKeyword("_ALPHABLEND_ON");
             item.DisableKeyword("_ALPHAPREMULTIPLY_ON");
-            item.renderQueue = 3000;
+            item.renderQueue = (int)UnityEngine.Rendering.RenderQueue.Transparent;
         }
     }
     /// <summary>

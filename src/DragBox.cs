@@ -68,8 +68,8 @@ public class DragBox : MonoBehaviour
         startPos = gameObject.transform.position;
     }
     /// <summary>
-    /// Switches to the Standard shader's fade blending so the alpha tween is visible. Queue 3000 is
-    /// the transparent queue.
+    /// Switches to the Standard shader's fade blending and the transparent queue so the alpha tween
+    /// is visible.
     /// </summary>
     public void setToTransparent()
     {
@@ -82,7 +82,7 @@ public class DragBox : MonoBehaviour
             material.DisableKeyword("_ALPHATEST_ON");
             material.EnableKeyword("_ALPHABLEND_ON");
             material.DisableKeyword("_ALPHAPREMULTIPLY_ON");
-            material.renderQueue = 3000;
+            material.renderQueue = (int)UnityEngine.Rendering.RenderQueue.Transparent;
         }
     }
     /// <summary>

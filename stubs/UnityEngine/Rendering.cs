@@ -109,4 +109,9 @@ namespace UnityEngine.Rendering
         SrcAlpha,
         OneMinusSrcAlpha
     }
+
+    public enum RenderQueue
+    {
+        Transparent = 3000
+    }
 }
