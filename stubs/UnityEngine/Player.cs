@@ -170,17 +170,17 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
-            return values.TryGetValue(key, out object value) && value is string ? (string)value : "";
+            return values.TryGetValue(key, out object value) && value is string text ? text : "";
         }
 
         public static float GetFloat(string key)
         {
-            return values.TryGetValue(key, out object value) && value is float ? (float)value : 0;
+            return values.TryGetValue(key, out object value) && value is float number ? number : 0;
         }
 
         public static int GetInt(string key)
         {
-            return values.TryGetValue(key, out object value) && value is int ? (int)value : 0;
+            return values.TryGetValue(key, out object value) && value is int number ? number : 0;
         }
 
         public static void SetString(string key, string value)
