@@ -31,9 +31,9 @@ public class fullScreenSlider : MonoBehaviour
         for (int i = 0; i < numberOfImages; i++)
         {
 
-            GameObject temp = Instantiate(defaultImage);
-            temp.SetActive(true);
-            temp.transform.parent = holder.transform;
+            GameObject image = Instantiate(defaultImage);
+            image.SetActive(true);
+            image.transform.parent = holder.transform;
 
         }
 

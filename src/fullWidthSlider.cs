@@ -27,9 +27,9 @@ public class fullWidthSlider : MonoBehaviour
 
         for (int i = 0; i < numberOfImages; i++) {
 
-            GameObject temp = Instantiate(defaultImage);
-            temp.SetActive(true);
-            temp.transform.parent = holder.transform;
+            GameObject image = Instantiate(defaultImage);
+            image.SetActive(true);
+            image.transform.parent = holder.transform;
 
 
         }
